@@ -46,7 +46,7 @@ namespace HTMLFileType
                         // Strips the document name and its extension from the full path, then adds
                         // a folder named after the document, so "C:\w\page.html" gives image
                         // folder "C:\w\page\".
-                        string filenameImageFolder = fileName.Remove(fileName.Length - (extensionLength + filenameDocument.Length), extensionLength + filenameDocument.Length) + Path.DirectorySeparatorChar + filenameDocument + Path.DirectorySeparatorChar;
+                        string filenameImageFolder = fileName.Remove(fileName.Length - (extensionLength + filenameDocument.Length), extensionLength + filenameDocument.Length) + filenameDocument + Path.DirectorySeparatorChar;
                         Directory.CreateDirectory(filenameImageFolder);
                         // Start Main Page
                         writer.WriteLine("<html><head><title>" + filenameDocument + "</title><meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\"><meta name=Generator content=\"" + GlobalParams.Info.Title + "\"><meta name=ProgID content=\"" + GlobalParams.Info.Title + "\"></head><body>");
