@@ -2,7 +2,13 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 namespace TalviMex.Manager {
+	/// <summary>
+	/// A label that keeps at least the height its font needs.
+	/// </summary>
 	public class DynamicLabel : Label {
+		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified) {
+			base.SetBoundsCore(x, y, width, Math.Max(height, this.PreferredHeight), specified);
+		}
 	}
 	/// <summary>
 	/// A list item drawn with its text offset by Left and Top pixels.
@@ -33,6 +39,8 @@ namespace TalviMex.Manager {
 	public class VariousList : ListBox {
 		public VariousList() {
 			this.DrawMode = DrawMode.OwnerDrawFixed;
+			// Room for an item's text with its offsets.
+			this.ItemHeight = this.FontHeight + 4;
 		}
 		/// <summary>
 		/// An index past the items is ignored, so a list may be given its first selection before

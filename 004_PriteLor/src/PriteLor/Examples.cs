@@ -7,8 +7,8 @@ using System.Xml.XPath;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using ioman;
-using TalviMexDecision;
+using TalviMex.Manager;
+using TalviMex.Control;
 
 #endregion
 
@@ -63,11 +63,11 @@ namespace PriteLor {
             this.bnCancel = new System.Windows.Forms.MenuItem();
             this.tbDescription = new System.Windows.Forms.TextBox();
             this.tbAuthorCompany = new System.Windows.Forms.TextBox();
-            this.lblAvailableExamples = new ioman.DynamicLabel();
-            this.lblAuthorCompany = new ioman.DynamicLabel();
-            this.lbTitle = new ioman.DynamicLabel();
-            this.lblDescription = new ioman.DynamicLabel();
-            this.lbExamples = new ioman.VariousList();
+            this.lblAvailableExamples = new TalviMex.Manager.DynamicLabel();
+            this.lblAuthorCompany = new TalviMex.Manager.DynamicLabel();
+            this.lbTitle = new TalviMex.Manager.DynamicLabel();
+            this.lblDescription = new TalviMex.Manager.DynamicLabel();
+            this.lbExamples = new TalviMex.Manager.VariousList();
             this.SuspendLayout();
             // 
             // mainMenu1
@@ -170,12 +170,12 @@ namespace PriteLor {
         public Examples() {
             InitializeComponent();
 
-            this.lblAvailableExamples.Text = LangSelection.LanguageForm[218]+":";
-            this.lblDescription.Text = LangSelection.LanguageForm[189]+":";
-            this.lblAuthorCompany.Text = LangSelection.LanguageForm[1]+" ("+LangSelection.LanguageForm[207]+"):";
-            this.bnOpen.Text = LangSelection.LanguageForm[164];
-            this.bnCancel.Text = LangSelection.LanguageForm[158];
-            this.Text = LangSelection.LanguageForm[219]+":";
+            this.lblAvailableExamples.Text = GlobalParams.StringsGUI[218]+":";
+            this.lblDescription.Text = GlobalParams.StringsGUI[189]+":";
+            this.lblAuthorCompany.Text = GlobalParams.StringsGUI[1]+" ("+GlobalParams.StringsGUI[207]+"):";
+            this.bnOpen.Text = GlobalParams.StringsGUI[164];
+            this.bnCancel.Text = GlobalParams.StringsGUI[158];
+            this.Text = GlobalParams.StringsGUI[219]+":";
 
             // Stays empty until a list item is selected, and also when the examples folder is
             // missing.
@@ -185,17 +185,17 @@ namespace PriteLor {
         private void Examples_Load(object sender, System.EventArgs e) {
             // Recalculation is switched off while every example is opened to read its info. The
             // finally block restores the saved value even if a file fails to load.
-            bool autoReCalc = LangSelection.autoReCalc;
+            bool autoReCalc = GlobalParams.autoReCalc;
 
             try {
                 // Выключить пересчет при открытии примеров
-                LangSelection.autoReCalc = false;
+                GlobalParams.autoReCalc = false;
 
                 // Выход если нет папки с примерами
-                if( !Directory.Exists( LangSelection.ApplicationPath+"examples" ) ) return;
+                if( !Directory.Exists( GlobalParams.ApplicationPath+"examples" ) ) return;
 
                 // Получить все файлы в папке examples в формате SM
-                files = Directory.GetFiles( LangSelection.ApplicationPath+"examples", "*.sm" );
+                files = Directory.GetFiles( GlobalParams.ApplicationPath+"examples", "*.sm" );
 
                 // Информация о файле в основном языке
                 CanvasControl cc;
@@ -221,15 +221,15 @@ namespace PriteLor {
 
                     // The loop walks Languages backwards, so idLast ends at the lowest index that
                     // has info, i.e. the first such language in the table.
-                    for( int l = LangSelection.Languages.GetLength( 0 )-1; l >= 0; l-- ) {
-                        if( cc.canvasInfo.ContainsKey( LangSelection.Languages[l, 0] ) ) {
+                    for( int l = GlobalParams.Languages.GetLength( 0 )-1; l >= 0; l-- ) {
+                        if( cc.canvasInfo.ContainsKey( GlobalParams.Languages[l, 0] ) ) {
                             idLast = l; // Последний язык для которого есть информация
                             // Language codes in Languages must be distinct, because Hashtable.Add
                             // throws on a repeated key.
-                            canvases[f].Add( LangSelection.Languages[l, 0], new CanvasInfo( (CanvasInfo)cc.canvasInfo[LangSelection.Languages[l, 0]] ) );
+                            canvases[f].Add( GlobalParams.Languages[l, 0], new CanvasInfo( (CanvasInfo)cc.canvasInfo[GlobalParams.Languages[l, 0]] ) );
 
-                            if( LangSelection.Languages[l, 0] == "ENG" ) idEng = l;
-                            if( LangSelection.Languages[l, 0] == LangSelection.CurLang3Letter ) idCur = l;
+                            if( GlobalParams.Languages[l, 0] == "ENG" ) idEng = l;
+                            if( GlobalParams.Languages[l, 0] == GlobalParams.CurLang3Letter ) idCur = l;
                         }
                     }
 
@@ -240,7 +240,7 @@ namespace PriteLor {
                     else languageMasters[f] = -1;
 
                     // Установить метаинформацию о файле
-                    if( languageMasters[f] != -1 ) metaInfos[f] = (CanvasInfo)canvases[f][LangSelection.Languages[languageMasters[f], 0]];
+                    if( languageMasters[f] != -1 ) metaInfos[f] = (CanvasInfo)canvases[f][GlobalParams.Languages[languageMasters[f], 0]];
                     else {
                         // With no info in any language, the title falls back to the file name with
                         // its extension, e.g. examples\a.sm gives a.sm. The other fields are left
@@ -250,14 +250,14 @@ namespace PriteLor {
                     }
 
                     // Добавить пункт списка
-                    lbExamples.Items.Add( new VariousItem( (idCur == -1 && languageMasters[f] != -1 ? "("+LangSelection.Languages[languageMasters[f], 1]+") " : "")+metaInfos[f].Title, 2, 2 ) );
+                    lbExamples.Items.Add( new VariousItem( (idCur == -1 && languageMasters[f] != -1 ? "("+GlobalParams.Languages[languageMasters[f], 1]+") " : "")+metaInfos[f].Title, 2, 2 ) );
                 }
 
                 // Отметить первый пункт списка
                 if( lbExamples.Items.Count > 0 ) lbExamples.SelectedIndex = 0;
             } finally {
                 // Восстановить обработку изменений ячеек
-                LangSelection.autoReCalc = autoReCalc;
+                GlobalParams.autoReCalc = autoReCalc;
             }
         }
         
@@ -294,7 +294,7 @@ namespace PriteLor {
         private void Examples_Resize(object sender, System.EventArgs e) {
             // y is the height left for the list and the description after the fixed-height
             // controls and the spacing are taken off.
-            int y = this.Height - ( this.lblAvailableExamples.Height + this.lbTitle.Height + this.lblDescription.Height + this.lblAuthorCompany.Height + this.tbAuthorCompany.Height + LangSelection.ScreenFactor( 16 ) );
+            int y = this.Height - ( this.lblAvailableExamples.Height + this.lbTitle.Height + this.lblDescription.Height + this.lblAuthorCompany.Height + this.tbAuthorCompany.Height + GlobalParams.ScreenFactorAccept( 16 ) );
 
             // Расчитать высоту так, чтобы на ней целыми строками помещался список
             int sh = (int)(y/2)/lbExamples.ItemHeight*lbExamples.ItemHeight;
@@ -304,34 +304,34 @@ namespace PriteLor {
             sh = sh >= lbExamples.ItemHeight ? sh : lbExamples.ItemHeight;
 
             // Область под надпись "доступные примеры"
-            this.lblAvailableExamples.Size = new Size( this.Width-LangSelection.ScreenFactor( 4 ), this.lblAvailableExamples.Height );
-            this.lblAvailableExamples.Location = new Point( LangSelection.ScreenFactor( +2 ), LangSelection.ScreenFactor( 2 ) );
+            this.lblAvailableExamples.Size = new Size( this.Width-GlobalParams.ScreenFactorAccept( 4 ), this.lblAvailableExamples.Height );
+            this.lblAvailableExamples.Location = new Point( GlobalParams.ScreenFactorAccept( +2 ), GlobalParams.ScreenFactorAccept( 2 ) );
 
             // Область с примерами
             this.lbExamples.Size = new Size( this.lblAvailableExamples.Width, sh );
             // Each control is placed from the Bottom of the one set just before it, so these steps
             // must run top to bottom.
-            this.lbExamples.Location = new Point( this.lblAvailableExamples.Left, this.lblAvailableExamples.Bottom+LangSelection.ScreenFactor( 2 ) );
+            this.lbExamples.Location = new Point( this.lblAvailableExamples.Left, this.lblAvailableExamples.Bottom+GlobalParams.ScreenFactorAccept( 2 ) );
 
             // Область с наименованием
             this.lbTitle.Size = new Size( this.lblAvailableExamples.Width, this.lbTitle.Height );
-            this.lbTitle.Location = new Point( this.lblAvailableExamples.Left, this.lbExamples.Bottom+LangSelection.ScreenFactor( 2 ) );
+            this.lbTitle.Location = new Point( this.lblAvailableExamples.Left, this.lbExamples.Bottom+GlobalParams.ScreenFactorAccept( 2 ) );
 
             // Область с надписью описание
             this.lblDescription.Size = new Size( this.lblAvailableExamples.Width, this.lblDescription.Height );
-            this.lblDescription.Location = new Point( this.lblAvailableExamples.Left, this.lbTitle.Bottom+LangSelection.ScreenFactor( 2 ) );
+            this.lblDescription.Location = new Point( this.lblAvailableExamples.Left, this.lbTitle.Bottom+GlobalParams.ScreenFactorAccept( 2 ) );
 
             // Область с описание
             this.tbDescription.Size = new Size( this.lblAvailableExamples.Width, y-sh>=this.tbAuthorCompany.Height?y-sh:this.tbAuthorCompany.Height );
-            this.tbDescription.Location = new Point( this.lblAvailableExamples.Left, this.lblDescription.Bottom+LangSelection.ScreenFactor( 2 ) );
+            this.tbDescription.Location = new Point( this.lblAvailableExamples.Left, this.lblDescription.Bottom+GlobalParams.ScreenFactorAccept( 2 ) );
 
             // Область с надписью автор/компания
             this.lblAuthorCompany.Size = new Size( this.lblAvailableExamples.Width, this.lblAuthorCompany.Height );
-            this.lblAuthorCompany.Location = new Point( this.lblAvailableExamples.Left, this.tbDescription.Bottom+LangSelection.ScreenFactor( 2 ) );
+            this.lblAuthorCompany.Location = new Point( this.lblAvailableExamples.Left, this.tbDescription.Bottom+GlobalParams.ScreenFactorAccept( 2 ) );
 
             // Область c автор/компания
             this.tbAuthorCompany.Size = new Size( this.lblAvailableExamples.Width, this.tbAuthorCompany.Height );
-            this.tbAuthorCompany.Location = new Point( this.lblAvailableExamples.Left, this.lblAuthorCompany.Bottom+LangSelection.ScreenFactor( 2 ) );
+            this.tbAuthorCompany.Location = new Point( this.lblAvailableExamples.Left, this.lblAuthorCompany.Bottom+GlobalParams.ScreenFactorAccept( 2 ) );
         }
     }
 }

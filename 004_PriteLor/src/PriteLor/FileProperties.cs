@@ -3,8 +3,8 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using ioman;
-using TalviMexDecision;
+using TalviMex.Manager;
+using TalviMex.Control;
 
 namespace PriteLor
 {
@@ -294,20 +294,20 @@ namespace PriteLor
 			InitializeComponent();
 			
 			//set all the text according to selected language
-			this.lblChooseLanguage.Text = LangSelection.LanguageForm[204] + ":";
-			this.lblKeywords.Text = LangSelection.LanguageForm[206] + ":";
-			this.lblCompany.Text = LangSelection.LanguageForm[207] + ":";
-			this.lblDescription.Text = LangSelection.LanguageForm[189] + ":";
-			this.lblAuthor.Text = LangSelection.LanguageForm[1] + ":";
-			this.lblTitle.Text = LangSelection.LanguageForm[208] + ":";
-			this.lblType.Text = LangSelection.LanguageForm[210] + ":";
-			this.lblSize.Text = LangSelection.LanguageForm[211] + ":";
-			this.lblLocation.Text = LangSelection.LanguageForm[212] + ":";
-			this.lblName.Text = LangSelection.LanguageForm[213] + ":";
+			this.lblChooseLanguage.Text = GlobalParams.StringsGUI[204] + ":";
+			this.lblKeywords.Text = GlobalParams.StringsGUI[206] + ":";
+			this.lblCompany.Text = GlobalParams.StringsGUI[207] + ":";
+			this.lblDescription.Text = GlobalParams.StringsGUI[189] + ":";
+			this.lblAuthor.Text = GlobalParams.StringsGUI[1] + ":";
+			this.lblTitle.Text = GlobalParams.StringsGUI[208] + ":";
+			this.lblType.Text = GlobalParams.StringsGUI[210] + ":";
+			this.lblSize.Text = GlobalParams.StringsGUI[211] + ":";
+			this.lblLocation.Text = GlobalParams.StringsGUI[212] + ":";
+			this.lblName.Text = GlobalParams.StringsGUI[213] + ":";
 
-			this.btnOK.Text = LangSelection.LanguageForm[157];
-			this.btnCancel.Text = LangSelection.LanguageForm[158];
-			this.Text = LangSelection.LanguageForm[217];
+			this.btnOK.Text = GlobalParams.StringsGUI[157];
+			this.btnCancel.Text = GlobalParams.StringsGUI[158];
+			this.Text = GlobalParams.StringsGUI[217];
 		}
 
 		private void FileProperties_Load(object sender, System.EventArgs e)
@@ -328,32 +328,32 @@ namespace PriteLor
 			int loadedLangIndex = -1;
 
 			//count the number of the languages that were appended
-			for (int i=0;i<LangSelection.Languages.GetLength(0);i++)
+			for (int i=0;i<GlobalParams.Languages.GetLength(0);i++)
 			{
 				//check if the page contains the info
-				if (currentFile.canvasInfo.ContainsKey(LangSelection.Languages[i, 0]))
+				if (currentFile.canvasInfo.ContainsKey(GlobalParams.Languages[i, 0]))
 				{
 					// Ends up holding the highest-indexed language that has saved info. It is set
 					// before the checks below, so a match in this same pass counts as loaded.
 					loadedLangIndex = i;
 					// Edits go into this form's own table built from the document's entries, so
 					// Cancel leaves the document's table as it was.
-					canvasInfo.Add(LangSelection.Languages[i,0], new CanvasInfo((CanvasInfo)currentFile.canvasInfo[LangSelection.Languages[i, 0]]));
+					canvasInfo.Add(GlobalParams.Languages[i,0], new CanvasInfo((CanvasInfo)currentFile.canvasInfo[GlobalParams.Languages[i, 0]]));
 				}
-				if (LangSelection.Languages[i, 0] == "ENG")
+				if (GlobalParams.Languages[i, 0] == "ENG")
 				{
 					defaultLangIndex = i;
 					if (loadedLangIndex == i)
 						englishLoaded = true;
 				}
-				if (LangSelection.Languages[i, 0] == LangSelection.CurLang3Letter)
+				if (GlobalParams.Languages[i, 0] == GlobalParams.CurLang3Letter)
 				{
 					systemLangIndex = i;
 					if (loadedLangIndex == i)
 						systemLoaded = true;
 				}
 				//add each language to the combobox
-				cbLanguage.Items.Add(LangSelection.Languages[i, 1]);
+				cbLanguage.Items.Add(GlobalParams.Languages[i, 1]);
 			}
 			//setselected language and fill the boxes
 			if (systemLangIndex != -1 && (systemLoaded || loadedLangIndex == -1))
@@ -382,7 +382,7 @@ namespace PriteLor
 			if (!String.IsNullOrEmpty(tbLocation.Text))
 			{
 				long length = new System.IO.FileInfo(tbLocation.Text).Length;
-				tbSize.Text = LangSelection.IntToFileSize(length) + " (" + length.ToString() + "B)";
+				tbSize.Text = GlobalParams.IntToFileSize(length) + " (" + length.ToString() + "B)";
 			}
 			// Only names ending in ".xmcd" get the Mathcad label; every other name is labelled as
 			// an TalviMex Studio file.
@@ -400,7 +400,7 @@ namespace PriteLor
 		{
 			// The combobox index is used directly as a row of Languages, so items must stay in the
 			// same order as Languages.
-			string key = LangSelection.Languages[cbLanguage.SelectedIndex, 0];
+			string key = GlobalParams.Languages[cbLanguage.SelectedIndex, 0];
 			if (!canvasInfo.ContainsKey(key))
 			{
 				// The selected language gets an empty entry the first time its boxes change. btnOK
@@ -414,7 +414,7 @@ namespace PriteLor
 		private void cbLanguage_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			//gets the key of the selected language
-			string key =  LangSelection.Languages[cbLanguage.SelectedIndex, 0];
+			string key =  GlobalParams.Languages[cbLanguage.SelectedIndex, 0];
 
 			//if there is a key, fill the boxes with its info, otherwise make them empty
 			if (currentFile != null && canvasInfo.ContainsKey(key))
@@ -473,17 +473,17 @@ namespace PriteLor
 			// from the document.
 			this.currentFile.canvasInfo = new Hashtable();
 
-			for (int i = LangSelection.Languages.GetLength(0) - 1; i >=0; i--)
+			for (int i = GlobalParams.Languages.GetLength(0) - 1; i >=0; i--)
 			{
 				//if one of the languages exists and the info isnt empty
-				if (canvasInfo.ContainsKey(LangSelection.Languages[i,0]))
+				if (canvasInfo.ContainsKey(GlobalParams.Languages[i,0]))
 				{
-					CanvasInfo info = (CanvasInfo)canvasInfo[LangSelection.Languages[i, 0]];
+					CanvasInfo info = (CanvasInfo)canvasInfo[GlobalParams.Languages[i, 0]];
 					// A language is kept if at least one of its five fields is non-empty.
 					if (info!=null && (!String.IsNullOrEmpty(info.Title) || !String.IsNullOrEmpty(info.Author) || !String.IsNullOrEmpty(info.Description) 
 						|| !String.IsNullOrEmpty(info.Company) || !String.IsNullOrEmpty(info.Keywords) ) )
 					{
-						this.currentFile.canvasInfo.Add(LangSelection.Languages[i,0], new CanvasInfo(info));
+						this.currentFile.canvasInfo.Add(GlobalParams.Languages[i,0], new CanvasInfo(info));
 					}
 				}
 			}
@@ -503,71 +503,71 @@ namespace PriteLor
 		private void FileProperties_Resize(object sender, System.EventArgs e)
 		{
 			//calculate sizes
-			int pos1 = 2 * (this.Width - LangSelection.ScreenFactor(4)) / 5;
+			int pos1 = 2 * (this.Width - GlobalParams.ScreenFactorAccept(4)) / 5;
 			// The label column gets 2/5 and the box column 3/5 of the width after the margin. For
-			// example, if ScreenFactor(4) were 4 on a 240-wide form, pos1 = 472/5 = 94 and w1 =
+			// example, if ScreenFactorAccept(4) were 4 on a 240-wide form, pos1 = 472/5 = 94 and w1 =
 			// 708/5 = 141.
-			int w1 = 3 * (this.Width - LangSelection.ScreenFactor(4)) / 5;
-			int p1 = LangSelection.ScreenFactor(2);
-			int p2 = pos1 + LangSelection.ScreenFactor(2);
+			int w1 = 3 * (this.Width - GlobalParams.ScreenFactorAccept(4)) / 5;
+			int p1 = GlobalParams.ScreenFactorAccept(2);
+			int p2 = pos1 + GlobalParams.ScreenFactorAccept(2);
 			// Height left for the description after the nine single-row boxes and the gaps. The
 			// description grows to fill the screen.
-			int h = this.Height - (this.cbLanguage.Height + this.tbTitle.Height + this.tbAuthor.Height + this.tbCompany.Height + this.tbKeywords.Height + this.tbName.Height + this.tbType.Height + this.tbSize.Height + this.tbLocation.Height + LangSelection.ScreenFactor(22));
+			int h = this.Height - (this.cbLanguage.Height + this.tbTitle.Height + this.tbAuthor.Height + this.tbCompany.Height + this.tbKeywords.Height + this.tbName.Height + this.tbType.Height + this.tbSize.Height + this.tbLocation.Height + GlobalParams.ScreenFactorAccept(22));
 			
 			//language
 			this.lblChooseLanguage.Size = new Size(pos1, this.lblChooseLanguage.Height);
 			this.cbLanguage.Size = new Size(w1, this.cbLanguage.Height);
-			this.lblChooseLanguage.Location = new Point(p1, LangSelection.ScreenFactor(2));
-			this.cbLanguage.Location = new Point(p2, LangSelection.ScreenFactor(2));
+			this.lblChooseLanguage.Location = new Point(p1, GlobalParams.ScreenFactorAccept(2));
+			this.cbLanguage.Location = new Point(p2, GlobalParams.ScreenFactorAccept(2));
 			//title
 			this.lblTitle.Size = new Size(pos1, this.lblTitle.Height);
 			this.tbTitle.Size = new Size(w1, this.tbTitle.Height);
 			// Each row is placed below the Bottom of the box above it, so rows must be set
 			// top-down. The description's size must also be set before the company row reads its
 			// Bottom.
-			this.lblTitle.Location = new Point(p1, this.cbLanguage.Bottom + LangSelection.ScreenFactor(2));
-			this.tbTitle.Location = new Point(p2, this.cbLanguage.Bottom + LangSelection.ScreenFactor(2));
+			this.lblTitle.Location = new Point(p1, this.cbLanguage.Bottom + GlobalParams.ScreenFactorAccept(2));
+			this.tbTitle.Location = new Point(p2, this.cbLanguage.Bottom + GlobalParams.ScreenFactorAccept(2));
 			//author
 			this.lblAuthor.Size = new Size(pos1, this.lblAuthor.Height);
 			this.tbAuthor.Size = new Size(w1, this.tbAuthor.Height);
-			this.lblAuthor.Location = new Point(p1, this.tbTitle.Bottom + LangSelection.ScreenFactor(2));
-			this.tbAuthor.Location = new Point(p2, this.tbTitle.Bottom + LangSelection.ScreenFactor(2));
+			this.lblAuthor.Location = new Point(p1, this.tbTitle.Bottom + GlobalParams.ScreenFactorAccept(2));
+			this.tbAuthor.Location = new Point(p2, this.tbTitle.Bottom + GlobalParams.ScreenFactorAccept(2));
 			//description
 			this.lblDescription.Size = new Size(pos1, this.lblDescription.Height);
 			// If the space left is less than one row, the description keeps a single-row height.
 			this.tbDescription.Size = new Size(w1, (h>=this.tbAuthor.Height) ? h : this.tbAuthor.Height);
-			this.lblDescription.Location = new Point(p1, this.tbAuthor.Bottom + LangSelection.ScreenFactor(2));
-			this.tbDescription.Location = new Point(p2, this.tbAuthor.Bottom + LangSelection.ScreenFactor(2));
+			this.lblDescription.Location = new Point(p1, this.tbAuthor.Bottom + GlobalParams.ScreenFactorAccept(2));
+			this.tbDescription.Location = new Point(p2, this.tbAuthor.Bottom + GlobalParams.ScreenFactorAccept(2));
 			//company
 			this.lblCompany.Size = new Size(pos1, this.lblCompany.Height);
 			this.tbCompany.Size = new Size(w1, this.tbCompany.Height);
-			this.lblCompany.Location = new Point(p1, this.tbDescription.Bottom + LangSelection.ScreenFactor(2));
-			this.tbCompany.Location = new Point(p2, this.tbDescription.Bottom + LangSelection.ScreenFactor(2));
+			this.lblCompany.Location = new Point(p1, this.tbDescription.Bottom + GlobalParams.ScreenFactorAccept(2));
+			this.tbCompany.Location = new Point(p2, this.tbDescription.Bottom + GlobalParams.ScreenFactorAccept(2));
 			//keywords
 			this.lblKeywords.Size = new Size(pos1, this.lblKeywords.Height);
 			this.tbKeywords.Size = new Size(w1, this.tbKeywords.Height);
-			this.lblKeywords.Location = new Point(p1, this.tbCompany.Bottom + LangSelection.ScreenFactor(2));
-			this.tbKeywords.Location = new Point(p2, this.tbCompany.Bottom + LangSelection.ScreenFactor(2));
+			this.lblKeywords.Location = new Point(p1, this.tbCompany.Bottom + GlobalParams.ScreenFactorAccept(2));
+			this.tbKeywords.Location = new Point(p2, this.tbCompany.Bottom + GlobalParams.ScreenFactorAccept(2));
 			//name
 			this.lblName.Size = new Size(pos1, this.lblName.Height);
 			this.tbName.Size = new Size(w1, this.tbName.Height);
-			this.lblName.Location = new Point(p1, this.tbKeywords.Bottom + LangSelection.ScreenFactor(2));
-			this.tbName.Location = new Point(p2, this.tbKeywords.Bottom + LangSelection.ScreenFactor(2));
+			this.lblName.Location = new Point(p1, this.tbKeywords.Bottom + GlobalParams.ScreenFactorAccept(2));
+			this.tbName.Location = new Point(p2, this.tbKeywords.Bottom + GlobalParams.ScreenFactorAccept(2));
 			//type
 			this.lblType.Size = new Size(pos1, this.lblType.Height);
 			this.tbType.Size = new Size(w1, this.tbType.Height);
-			this.lblType.Location = new Point(p1, this.tbName.Bottom + LangSelection.ScreenFactor(2));
-			this.tbType.Location = new Point(p2, this.tbName.Bottom + LangSelection.ScreenFactor(2));
+			this.lblType.Location = new Point(p1, this.tbName.Bottom + GlobalParams.ScreenFactorAccept(2));
+			this.tbType.Location = new Point(p2, this.tbName.Bottom + GlobalParams.ScreenFactorAccept(2));
 			//size
 			this.lblSize.Size = new Size(pos1, this.lblSize.Height);
 			this.tbSize.Size = new Size(w1, this.tbSize.Height);
-			this.lblSize.Location = new Point(p1, this.tbType.Bottom + LangSelection.ScreenFactor(2));
-			this.tbSize.Location = new Point(p2, this.tbType.Bottom + LangSelection.ScreenFactor(2));
+			this.lblSize.Location = new Point(p1, this.tbType.Bottom + GlobalParams.ScreenFactorAccept(2));
+			this.tbSize.Location = new Point(p2, this.tbType.Bottom + GlobalParams.ScreenFactorAccept(2));
 			//location
 			this.lblLocation.Size = new Size(pos1, this.lblLocation.Height);
 			this.tbLocation.Size = new Size(w1, this.tbLocation.Height);
-			this.lblLocation.Location = new Point(p1, this.tbSize.Bottom + LangSelection.ScreenFactor(2));
-			this.tbLocation.Location = new Point(p2, this.tbSize.Bottom + LangSelection.ScreenFactor(2));
+			this.lblLocation.Location = new Point(p1, this.tbSize.Bottom + GlobalParams.ScreenFactorAccept(2));
+			this.tbLocation.Location = new Point(p2, this.tbSize.Bottom + GlobalParams.ScreenFactorAccept(2));
 		}
 
 	}
