@@ -63,29 +63,25 @@ namespace TalviMex.Manager {
 				this.Add(":", TermType.Operator, 2);
 			}
 		}
-		private void Relation() {
-			this.Sum();
-			while ("≡<>≤≥≠".IndexOf(this.Peek()) != -1) {
+		/// <summary>
+		/// Operands joined left to right by any of the given operators.
+		/// </summary>
+		private void Binary(string operators, Action operand) {
+			operand();
+			while (operators.IndexOf(this.Peek()) != -1) {
 				char op = this.text[this.pos++];
-				this.Sum();
+				operand();
 				this.Add(op.ToString(), TermType.Operator, 2);
 			}
+		}
+		private void Relation() {
+			this.Binary("≡<>≤≥≠", this.Sum);
 		}
 		private void Sum() {
-			this.Product();
-			while (this.Peek() == '+' || this.Peek() == '-') {
-				char op = this.text[this.pos++];
-				this.Product();
-				this.Add(op.ToString(), TermType.Operator, 2);
-			}
+			this.Binary("+-", this.Product);
 		}
 		private void Product() {
-			this.Unary();
-			while (this.Peek() == '*' || this.Peek() == '/') {
-				char op = this.text[this.pos++];
-				this.Unary();
-				this.Add(op.ToString(), TermType.Operator, 2);
-			}
+			this.Binary("*/", this.Unary);
 		}
 		private void Unary() {
 			if (this.Peek() == '-') {
