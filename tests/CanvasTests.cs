@@ -87,7 +87,7 @@ public class CanvasTests {
 		File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<worksheet>\n"
 			+ "<info lang=\"ENG\" title=\"Area\" author=\"Ann\" description=\"d\" company=\"Co\" keywords=\"k\" />\n"
 			+ "<info lang=\"RUS\" title=\"Площадь\" author=\"\" description=\"\" company=\"\" keywords=\"\" />\n"
-			+ "<region type=\"text\" left=\"8\" top=\"8\">Rectangle</region>\n"
+			+ "<region type=\"text\" left=\"8\" top=\"8\">Rectangle\nx by y</region>\n"
 			+ "<region type=\"math\" left=\"8\" top=\"80\">x*y</region>\n"
 			+ "<region type=\"math\" left=\"8\" top=\"40\">x:1.5</region>\n"
 			+ "<region type=\"math\" left=\"90\" top=\"40\">y:4</region>\n</worksheet>\n");
@@ -103,9 +103,12 @@ public class CanvasTests {
 		Assert.Equal(2, canvas.canvasInfo.Count);
 		Assert.Equal("Ann", ((CanvasInfo)canvas.canvasInfo["ENG"]).Author);
 		Assert.Equal("Площадь", ((CanvasInfo)canvas.canvasInfo["RUS"]).Title);
-		Assert.Equal(new[] { "text Rectangle", "x*y = 6", "x:1,5", "y:4" }, Shown(canvas));
+		Assert.Equal(new[] { "text Rectangle\r\nx by y", "x*y = 6", "x:1,5", "y:4" }, Shown(canvas));
 		Assert.Equal(new Point(90, 40), canvas.Controls[3].Location);
 		Assert.Equal("4", ((MathControl)canvas.Controls[3]).Result);
+		MemoryStream page = new MemoryStream();
+		Assert.True(Plugin().SaveFileType(Path.Combine(TempFolder(), "w.html"), page, new List<CommonControl> { (CommonControl)canvas.Controls[0] }));
+		Assert.Contains(">Rectangle <BR>\nx by y</font>", System.Text.Encoding.UTF8.GetString(page.ToArray()));
 
 		CanvasControl infoOnly = new CanvasControl();
 		infoOnly.OpenXML(file, true);
@@ -119,7 +122,7 @@ public class CanvasTests {
 		} finally {
 			GlobalParams.autoReCalc = true;
 		}
-		Assert.Equal(new[] { "text Rectangle", "x*y", "x:1.5", "y:4" }, Shown(canvas));
+		Assert.Equal(new[] { "text Rectangle\r\nx by y", "x*y", "x:1.5", "y:4" }, Shown(canvas));
 		Assert.Null(((MathControl)canvas.Controls[1]).Result);
 	}
 }

@@ -131,7 +131,6 @@ public class EngineTests {
 	[InlineData("2≤1", 0)]
 	[InlineData("1≠1", 0)]
 	[InlineData("el(mat(1, 2, 3, 4, 2, 2), 3)", 3)]
-	[InlineData("el(mat(1, 2, 3, 4, 2, 2)*mat(1, 1, 2, 1), 2)", 7)]
 	public void EngineFollowsPrecedenceAndGivesOneOrZero(string text, double value) {
 		Assert.Equal(value, Value(T(text)));
 	}
@@ -144,6 +143,7 @@ public class EngineTests {
 		Assert.Equal(InfType.MinusInfinity, ((TInfinity)TalviMex.Math.Numeric.Expression.Calculate(T("-∞"), this.store)).inf);
 		Assert.Equal(Error.UndefinedVariable, Fails(() => Value(T("z+1"))));
 		Assert.Equal(Error.UnknownFunction, Fails(() => Value(T("foo(1)"))));
+		Assert.Equal(Error.BadArgument, Fails(() => Value(T("mat(1, 2, 2, 1)*2"))));
 	}
 
 	[Theory]

@@ -96,7 +96,7 @@ namespace TalviMex.Control
 				else
 				{
 					control = new TextControl();
-					control.Text = region.InnerText;
+					control.Text = region.InnerText.Replace("\n", "\r\n");
 				}
 				control.Location = new Point(int.Parse(region.GetAttribute("left")), int.Parse(region.GetAttribute("top")));
 				regions.Add(control);

@@ -90,14 +90,12 @@ namespace TalviMex.Math.Numeric
 		}
 		/// <summary>
 		/// Applies a binary operator: + - * / ^, or a comparison ≡ ≠ &lt; &gt; ≤ ≥ giving 1 or 0.
-		/// A matrix takes + - * / element by element with a number, and a matrix times a matrix
-		/// is the matrix product.
+		/// A matrix on either side raises BadArgument.
 		/// </summary>
 		internal static BaseEntry Apply(string op, BaseEntry a, BaseEntry b)
 		{
-			TMatrix ma = a as TMatrix, mb = b as TMatrix;
-			if (ma != null || mb != null)
-				return ApplyMatrix(op, a, b, ma, mb);
+			if (a is TMatrix || b is TMatrix)
+				throw new EvaluationException(Error.BadArgument);
 			double x = Value(a), y = Value(b);
 			double r;
 			switch (op)
@@ -116,40 +114,6 @@ namespace TalviMex.Math.Numeric
 				default: throw new EvaluationException(Error.SyntaxError);
 			}
 			return ((TNumber)r).obj;
-		}
-		private static BaseEntry ApplyMatrix(string op, BaseEntry a, BaseEntry b, TMatrix ma, TMatrix mb)
-		{
-			if (op == "≡" || op == "≠")
-			{
-				bool equal = ma != null && mb != null && ma.items.GetLength(0) == mb.items.GetLength(0) && ma.items.GetLength(1) == mb.items.GetLength(1);
-				for (int i = 0; equal && i < ma.items.GetLength(0); i++)
-					for (int j = 0; equal && j < ma.items.GetLength(1); j++)
-						equal = ma.items[i, j] == mb.items[i, j];
-				return new TDouble(equal == (op == "≡") ? 1 : 0);
-			}
-			TNumber[,] r;
-			if (ma != null && mb != null && op == "*")
-			{
-				if (ma.items.GetLength(1) != mb.items.GetLength(0))
-					throw new EvaluationException(Error.BadArgument);
-				r = new TNumber[ma.items.GetLength(0), mb.items.GetLength(1)];
-				for (int i = 0; i < r.GetLength(0); i++)
-					for (int j = 0; j < r.GetLength(1); j++)
-					{
-						r[i, j] = (TNumber)0.0;
-						for (int k = 0; k < mb.items.GetLength(0); k++)
-							r[i, j] += ma.items[i, k] * mb.items[k, j];
-					}
-				return new TMatrix(r);
-			}
-			if ("+-*/".IndexOf(op) == -1 || ma != null && mb != null && (op == "/" || ma.items.GetLength(0) != mb.items.GetLength(0) || ma.items.GetLength(1) != mb.items.GetLength(1)))
-				throw new EvaluationException(Error.BadArgument);
-			TNumber[,] shape = (ma ?? mb).items;
-			r = new TNumber[shape.GetLength(0), shape.GetLength(1)];
-			for (int i = 0; i < r.GetLength(0); i++)
-				for (int j = 0; j < r.GetLength(1); j++)
-					r[i, j] = new TNumber(Apply(op, ma != null ? ma.items[i, j].obj : a, mb != null ? mb.items[i, j].obj : b));
-			return new TMatrix(r);
 		}
 	}
 }
