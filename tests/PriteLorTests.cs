@@ -91,8 +91,10 @@ public class PriteLorTests {
 		Assert.Equal("Disk", ((CanvasInfo)document.canvasInfo["ENG"]).Title);
 		Assert.Equal("TalviMex", ((CanvasInfo)document.canvasInfo["ENG"]).Company);
 
+		document.title[1] = path + ".moved";
 		using (FileProperties form = Properties(document)) {
 			Assert.Equal("Disk", Text(form, "tbTitle"));
+			Assert.Equal("", Text(form, "tbSize"));
 		}
 		using (FileProperties form = Properties(new CanvasControl())) {
 			Assert.Equal("Untitled", Text(form, "tbName"));

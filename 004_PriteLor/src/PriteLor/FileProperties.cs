@@ -378,8 +378,9 @@ namespace PriteLor
 			tbName.Text = (dotIndex == -1) ? currentFile.title[0] : currentFile.title[0].Substring(0, dotIndex);
 			tbLocation.Text = currentFile.title[1];
 
-			// title[1] is used as the file path. When it is empty, the size box stays blank.
-			if (!String.IsNullOrEmpty(tbLocation.Text))
+			// title[1] is used as the file path. When it names no existing file, the size box
+			// stays blank.
+			if (System.IO.File.Exists(tbLocation.Text))
 			{
 				long length = new System.IO.FileInfo(tbLocation.Text).Length;
 				tbSize.Text = GlobalParams.IntToFileSize(length) + " (" + length.ToString() + "B)";
