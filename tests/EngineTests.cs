@@ -31,6 +31,8 @@ public class EngineTests {
 		Assert.Equal("2 - 2 2 1 mat", Postfix(both.obj.ToTerms()));
 		Assert.Equal(3, Approximations.NumericSolve(T("x-3"), T("x"), T("0"), T("2+3"), this.store).obj.ToDouble(), 4);
 		Assert.Equal(0.739085, Approximations.NumericSolve(T("cos(x) ≡ x"), T("x"), 0, 1, this.store).obj.ToDouble(), 4);
+		Assert.Equal(300, Approximations.NumericSolve(T("x-300"), T("x"), 0, 1000, this.store).obj.ToDouble());
+		Assert.Equal(3, Approximations.NumericSolve(T("x-3"), T("x"), 3, 3, this.store).obj.ToDouble());
 	}
 
 	[Fact]

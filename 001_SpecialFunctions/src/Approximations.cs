@@ -197,9 +197,12 @@ namespace SpecialFunctions
                 throw new EvaluationException(Error.WrongSolvingVariable);
 
             // Integer division gives samples per unit, for about 200 samples in all. For left =
-            // -10 and right = 10, n = 10, allPoints = 200 and the step is 0.1.
-            int n = 200 / (right - left);
-            int allPoints = (right - left) * n;
+            // -10 and right = 10, n = 10, allPoints = 200 and the step is 0.1. A range wider than
+            // 200 units takes one sample per unit; equal limits take their one point.
+            int n = (right == left) ? 1 : 200 / (right - left);
+            if (n == 0)
+                n = Math.Sign(right - left);
+            int allPoints = Math.Max(1, (right - left) * n);
             int i, len, j;
             bool positive = false;
             bool lastSign = false;
@@ -280,9 +283,12 @@ namespace SpecialFunctions
                                 }
 
                                 // If the result did not move from its starting point or became
-                                // NaN, no root is recorded.
+                                // NaN, no root is recorded; the sign of this sample is still kept.
                                 if (double.IsNaN(c) || c == a - 1.0 / n)
+                                {
+                                    lastSign = positive;
                                     continue;
+                                }
 
                                 bool exist = true;
 
