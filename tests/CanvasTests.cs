@@ -23,7 +23,7 @@ public class CanvasTests {
 	[Fact]
 	public void HtmlSaveWritesADivPerRegionAndAPngPerImageRegion() {
 		TextControl text = new TextControl();
-		text.Text = "Radius";
+		text.Text = "Radius r < 5 & r > 0";
 		text.Location = new Point(8, 8);
 		Store store = new Store();
 		MathControl math = new MathControl(Converter.ToTerms("2*3"));
@@ -41,7 +41,7 @@ public class CanvasTests {
 		string html = File.ReadAllText(page);
 		Assert.Equal(5, html.Split(new[] { "<div" }, StringSplitOptions.None).Length);
 		Assert.Contains("left:12;top:12;width:" + text.Width + "\"><font", html);
-		Assert.Contains(">Radius</font>", html);
+		Assert.Contains(">Radius r &lt; 5 &amp; r &gt; 0</font>", html);
 		Assert.Contains("<img src=\"page/page_0.png\"", html);
 		string[] images = Directory.GetFiles(Path.Combine(folder, "page"));
 		Array.Sort(images);

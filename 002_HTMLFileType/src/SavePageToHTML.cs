@@ -57,9 +57,9 @@ namespace HTMLFileType
                             if (controls[i] as TextControl != null)
                             {
                                 // Left and top are shifted by 4 so text lines up with the image
-                                // controls, which use the same offset. Text is written as is, and
+                                // controls, which use the same offset. Text is HTML-encoded, and
                                 // each carriage return becomes a line break.
-                                writer.WriteLine("<div style=\"position:absolute;left:" + Convert.ToString(controls[i].Location.X + 4) + ";top:" + Convert.ToString(controls[i].Location.Y + 4) + ";width:" + controls[i].Size.Width + "\"><font face=\"Courier New,Courier,mono\" style=\"font-size:" + controls[i].FontHeight + "pt;background-color:" + GlobalParams.ColorToWebColor(controls[i].BackColor) + ";font-family:\"Courier New\",Courier,mono;\" color=\"" + GlobalParams.ColorToWebColor(controls[i].TextColor) + "\">" + ((TextControl)controls[i]).Text.Replace("\r", " <BR>") + "</font></div>");
+                                writer.WriteLine("<div style=\"position:absolute;left:" + Convert.ToString(controls[i].Location.X + 4) + ";top:" + Convert.ToString(controls[i].Location.Y + 4) + ";width:" + controls[i].Size.Width + "\"><font face=\"Courier New,Courier,mono\" style=\"font-size:" + controls[i].FontHeight + "pt;background-color:" + GlobalParams.ColorToWebColor(controls[i].BackColor) + ";font-family:'Courier New',Courier,mono;\" color=\"" + GlobalParams.ColorToWebColor(controls[i].TextColor) + "\">" + System.Net.WebUtility.HtmlEncode(((TextControl)controls[i]).Text).Replace("\r", " <BR>") + "</font></div>");
                             }
                             else // Write image controls
                             {
