@@ -59,6 +59,11 @@ namespace TalviMex.Manager
                 {
                     if (e.ClipRectangle.Height > 0)
                     {
+                        if (this._bmp != null)
+                        {
+                            this._graphics.Dispose();
+                            this._bmp.Dispose();
+                        }
                         this._bmp = new Bitmap(base.Width, base.Height);
                         this._graphics = Graphics.FromImage(this._bmp);
                     }
@@ -67,8 +72,8 @@ namespace TalviMex.Manager
             // Cells are drawn into the buffer first, then frame and title on top, then the buffer
             // is copied to the screen, so the title is never hidden by the cells.
             this.sur_paint(new PaintEventArgs(this._graphics, e.ClipRectangle));
-            this._graphics.DrawRectangle(new Pen(Color.White), 1, 1, base.Width - 3, base.Height - 3);
-            this._graphics.DrawRectangle(new Pen(Color.Black), 0, 0, base.Width - 1, base.Height - 1);
+            this._graphics.DrawRectangle(Pens.White, 1, 1, base.Width - 3, base.Height - 3);
+            this._graphics.DrawRectangle(Pens.Black, 0, 0, base.Width - 1, base.Height - 1);
             font = new Font(FontFamily.GenericSansSerif, (float) this.fontSize, FontStyle.Bold);
             // The title moves only when the refresh stripe is the second row (sur_y equals
             // gridSize after the tick that invalidated row 0), so it steps once per full sweep of
@@ -118,11 +123,22 @@ namespace TalviMex.Manager
             {
                 for (int j = -1; j <= 1; j += 2)
                 {
-                    this._graphics.DrawString(this.actionText, font, new SolidBrush(Color.White), (float) ((this.pnt.X + i) + 3), (float) (this.pnt.Y + j));
+                    this._graphics.DrawString(this.actionText, font, Brushes.White, (float) ((this.pnt.X + i) + 3), (float) (this.pnt.Y + j));
                 }
             }
-            this._graphics.DrawString(this.actionText, font, new SolidBrush(Color.Black), (float) (this.pnt.X + 3), (float) this.pnt.Y);
+            this._graphics.DrawString(this.actionText, font, Brushes.Black, (float) (this.pnt.X + 3), (float) this.pnt.Y);
             e.Graphics.DrawImage(this._bmp, 0, 0);
+            font.Dispose();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            // The timer is stopped with the control, so a closed form's grid no longer ticks.
+            if (disposing)
+            {
+                this.sur_timer.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         private void sur_paint(PaintEventArgs e)
