@@ -21,8 +21,8 @@ public class EngineTests {
 	void Define(string definition) {
 		Decision.Preprocessing(T(definition), ref this.store);
 	}
-	static Error Fails(Action job) {
-		return Assert.Throws<EvaluationException>(job).Error;
+	static Error Fails(Action call) {
+		return Assert.Throws<EvaluationException>(call).Error;
 	}
 
 	[Fact]
@@ -111,7 +111,7 @@ public class EngineTests {
 	}
 
 	[Fact]
-	public void JobsRejectBadInput() {
+	public void FunctionsRejectBadInput() {
 		Assert.Equal(Error.SolveRelationalOperator, Fails(() => Approximations.NumericSolve(T("x<2"), T("x"), this.store)));
 		Assert.Equal(Error.NoSolutions, Fails(() => Approximations.NumericSolve(T("x^2+1"), T("x"), this.store)));
 		Assert.Equal(Error.CannotIntegrate, Fails(() => Approximations.NumericIntegration(T("x"), T("x"), T("0/0"), T("1"), this.store)));

@@ -6,7 +6,7 @@ using TalviMex.Manager;
 using TalviMex.Math;
 using TalviMex.Math.Numeric;
 
-// Runs every job of SpecialFunctions.Approximations on expressions read by Converter.ToTerms
+// Runs every function of SpecialFunctions.Approximations on expressions read by Converter.ToTerms
 // and prints each result.
 static class Program {
 	static Store store = new Store();
@@ -34,8 +34,8 @@ static class Program {
 	static TNumber Eval(Term[] terms) {
 		return Decision.NumericCalculation(terms, ref store);
 	}
-	static void Print(string job, string result) {
-		Console.WriteLine(job.PadRight(44) + " = " + result);
+	static void Print(string call, string result) {
+		Console.WriteLine(call.PadRight(44) + " = " + result);
 	}
 	static void Define(string definition) {
 		Decision.Preprocessing(T(definition), ref store);
