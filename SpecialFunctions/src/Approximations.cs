@@ -169,7 +169,7 @@ namespace SpecialFunctions
             // h/6·(f(a)+f(b)+2·Σnodes+4·Σmid).
             return (TNumber)(double)(negative ? -1 : 1)
                    *
-                   ((TNumber)(double)(h / 3) * (
+                   ((TNumber)(h / 3) * (
                         ((P2F(expression, variable[0], x1, store) + P2F(expression, variable[0], x2, store)) / (TNumber)2.0) + even + (TNumber)2.0 * odd)
                    );
         }
@@ -423,7 +423,7 @@ namespace SpecialFunctions
             if (y.Re() < (TNumber)12.0)
                 y += (TNumber)12.0 - y.Re().Trunc();
 
-            TNumber ser = (TNumber)(double)Math.Log(Math.Pow(2 * Math.PI, 0.5))
+            TNumber ser = (TNumber)Math.Log(Math.Pow(2 * Math.PI, 0.5))
                           +
                           (y - (TNumber)0.5) * y.Ln() - y
                           +

@@ -74,7 +74,7 @@ namespace TalviMex.Manager
             this.sur_paint(new PaintEventArgs(this._graphics, e.ClipRectangle));
             this._graphics.DrawRectangle(Pens.White, 1, 1, base.Width - 3, base.Height - 3);
             this._graphics.DrawRectangle(Pens.Black, 0, 0, base.Width - 1, base.Height - 1);
-            font = new Font(FontFamily.GenericSansSerif, (float) this.fontSize, FontStyle.Bold);
+            font = new Font(FontFamily.GenericSansSerif, this.fontSize, FontStyle.Bold);
             // The title moves only when the refresh stripe is the second row (sur_y equals
             // gridSize after the tick that invalidated row 0), so it steps once per full sweep of
             // the grid.
@@ -123,10 +123,10 @@ namespace TalviMex.Manager
             {
                 for (int j = -1; j <= 1; j += 2)
                 {
-                    this._graphics.DrawString(this.actionText, font, Brushes.White, (float) ((this.pnt.X + i) + 3), (float) (this.pnt.Y + j));
+                    this._graphics.DrawString(this.actionText, font, Brushes.White, this.pnt.X + i + 3, this.pnt.Y + j);
                 }
             }
-            this._graphics.DrawString(this.actionText, font, Brushes.Black, (float) (this.pnt.X + 3), (float) this.pnt.Y);
+            this._graphics.DrawString(this.actionText, font, Brushes.Black, this.pnt.X + 3, this.pnt.Y);
             e.Graphics.DrawImage(this._bmp, 0, 0);
             font.Dispose();
         }

@@ -297,7 +297,7 @@ namespace PriteLor {
             int y = this.Height - ( this.lblAvailableExamples.Height + this.lbTitle.Height + this.lblDescription.Height + this.lblAuthorCompany.Height + this.tbAuthorCompany.Height + GlobalParams.ScreenFactorAccept( 16 ) );
 
             // Расчитать высоту так, чтобы на ней целыми строками помещался список
-            int sh = (int)(y/2)/lbExamples.ItemHeight*lbExamples.ItemHeight;
+            int sh = y/2/lbExamples.ItemHeight*lbExamples.ItemHeight;
             // The list gets half of y, cut down to whole rows. For example, y=170 and
             // ItemHeight=16 give 85/16=5 rows, so 80 px. It never gets less than one row. The
             // description box takes the rest (y - sh), but never less than the author box height.

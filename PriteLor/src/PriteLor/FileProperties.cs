@@ -386,7 +386,7 @@ namespace PriteLor
 				tbSize.Text = GlobalParams.IntToFileSize(length) + " (" + length.ToString() + "B)";
 			}
 			// Only names ending in ".xmcd" get the Mathcad label; every other name is labelled as
-			// an TalviMex Studio file.
+			// a TalviMex Studio file.
 			tbType.Text = (currentFile.title[0].EndsWith(".xmcd")) ? "Mathcad files (*.xmcd)" : "TalviMex Studio files (*.sm)";
 		}
 
